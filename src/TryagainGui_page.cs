@@ -44,8 +44,8 @@ public class TryagainGui_page : MonoBehaviour {
 		
 		MoreGui.pixelInset = new Rect(0,Screen.height/200,Screen.width/15,Screen.width/15);
 		UpgradeNoww = GUIItils.FindAndFit("upragdebtn");
-		AchiGui= GUIUtils.FindAndFit("AchivGui");
-		leadrGui = GUIUtils.FindAndFit("LeadrBoardGUI");
+		AchiGui= GUIItils.FindAndFit("AchivGui");
+		leadrGui = GUIItils.FindAndFit("LeadrBoardGUI");
 Invoke("addDelayLCompl",1);
 		Invoke("delaySubmitScore",0.5f);
 		
