@@ -23,10 +23,10 @@ public static class Example {
 		Console.WriteLine("PlayerPrefs: " + gameEnum.TotalCoins + "=" + PlayerPrefs.GetInt(gameEnum.TotalCoins) + string.Concat(keys.Select(k => ", " + k + "=" + PlayerPrefs.GetString(k))));
 		foreach (GameObject o in Engine.objects) {
 			GUITexture texture = o.GetComponent<GUITexture>();
+			string text = o.GetComponent<GUIText>()?.text ?? o.GetComponent<TextMesh>()?.text;
 			Console.WriteLine(o.name + (o.activeSelf ? "" : " (hidden)") + " at " + o.transform.position
 				+ (texture == null ? "" : " alpha " + texture.color.a + (texture.enabled ? "" : " disabled"))
-				+ (o.GetComponent<GUIText>() == null ? "" : " \"" + o.GetComponent<GUIText>().text + "\"")
-				+ (o.GetComponent<TextMesh>() == null ? "" : " \"" + o.GetComponent<TextMesh>().text + "\"")
+				+ (text == null ? "" : " \"" + text + "\"")
 				+ (o.GetComponent<AudioSource>()?.isPlaying == true ? " sound playing" : "")
 				+ (o.transform.eulerAngles.z == 0 ? "" : " angle " + o.transform.eulerAngles.z));
 		}

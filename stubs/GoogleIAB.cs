@@ -35,8 +35,9 @@ namespace Prime31 {
 		public static void init(string publicKey) { }
 
 		public static void purchaseProduct(string productId, string developerPayload) {
-			Debug.Log("GoogleIAB: purchase of " + productId + (bought.Contains(productId) ? " paid" : " not paid"));
-			if (bought.Contains(productId))
+			bool paid = bought.Contains(productId);
+			Debug.Log("GoogleIAB: purchase of " + productId + (paid ? " paid" : " not paid"));
+			if (paid)
 				GoogleIABManager.purchaseSucceeded(new GooglePurchase { productId = productId });
 			else
 				GoogleIABManager.purchaseFailed("not paid: " + productId, 1);
