@@ -158,7 +158,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.minipack")
 		{
 			MenuPage.TotalCoins +=5000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 			PlayerPrefs.SetString(gameEnum.miniPack,"true");
@@ -167,7 +167,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.boosterpack")
 		{
 			MenuPage.TotalCoins +=10000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 			PlayerPrefs.SetString(gameEnum.boosterPack,"true");
@@ -176,7 +176,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.propack")
 		{
 			MenuPage.TotalCoins +=25000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			PlayerPrefs.SetString(gameEnum.proPack,"true");
 			buyproPack.gameObject.SetActive(false);
@@ -184,7 +184,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.superpack")
 		{
 			MenuPage.TotalCoins +=50000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			PlayerPrefs.SetString(gameEnum.superPack,"true");
 			buysuperPack.gameObject.SetActive(false);
@@ -192,7 +192,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.megapack")
 		{
 			MenuPage.TotalCoins +=75000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 			PlayerPrefs.SetString(gameEnum.megaPack,"true");
@@ -201,7 +201,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.ultrapack")
 		{
 			MenuPage.TotalCoins +=150000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 			PlayerPrefs.SetString(gameEnum.ultraPack,"true");
@@ -210,7 +210,7 @@ public class Store : MonoBehaviour {
 		if(purchase.productId == "com.galvidor.turbospeedracer.hugepack")
 		{
 			MenuPage.TotalCoins +=100000;
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 			PlayerPrefs.SetString(gameEnum.hugePack,"true");
@@ -244,7 +244,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.minipack" && PlayerPrefs.GetString(gameEnum.miniPack)!="true")
 				{
 					MenuPage.TotalCoins +=5000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.miniPack,"true");
@@ -253,7 +253,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.boosterpack" && PlayerPrefs.GetString(gameEnum.boosterPack)!="true")
 				{
 					MenuPage.TotalCoins +=10000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.boosterPack,"true");
@@ -262,7 +262,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.propack" && PlayerPrefs.GetString(gameEnum.proPack)!="true")
 				{
 					MenuPage.TotalCoins +=25000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.proPack,"true");
@@ -271,7 +271,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.superpack" && PlayerPrefs.GetString(gameEnum.superPack)!="true")
 				{
 					MenuPage.TotalCoins +=50000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.superPack,"true");
@@ -280,7 +280,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.megapack" && PlayerPrefs.GetString(gameEnum.megaPack)!="true")
 				{
 					MenuPage.TotalCoins +=75000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.megaPack,"true");
@@ -289,7 +289,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.ultrapack" && PlayerPrefs.GetString(gameEnum.ultraPack)!="true")
 				{
 					MenuPage.TotalCoins +=150000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.ultraPack,"true");
@@ -298,7 +298,7 @@ public class Store : MonoBehaviour {
 				if(item.productId == "com.galvidor.turbospeedracer.hugepack" && PlayerPrefs.GetString(gameEnum.hugePack)!="true")
 				{
 					MenuPage.TotalCoins +=100000;
-					PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+					PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 					PlayerPrefs.Save();
 					MenuPage.TotalCoins =PlayerPrefs.GetInt(gameEnum.TotalCoins);
 					PlayerPrefs.SetString(gameEnum.hugePack,"true");

@@ -136,7 +136,7 @@ Invoke("addDelayLCompl",1);
 			float timebous = 10* (camfollow.displayMinutes*60+camfollow.displaySeconds);
 			MenuPage.TotalCoins += kmm + overta + timebous+carControlls.mee.levelScore;
 			LevelScore.text = MenuPage.TotalCoins+"";
-			PlayerPrefs.SetInt(gameEnum.TotalCoins,int.Parse(MenuPage.TotalCoins.ToString()));
+			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
 			
 			

@@ -100,6 +100,19 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void PaidAndRestoredPacksOnALargeTotalAreSaved() {
+		MenuPage.TotalCoins = 1e9f;
+		GoogleIAB.bought.UnionWith(new[] { product + "minipack", product + "hugepack" });
+		OpenStore();
+		Example.Click("pack2_buy");
+		Example.Click("pack1_buy");
+		Assert.Equal((int)MenuPage.TotalCoins, PlayerPrefs.GetInt(gameEnum.TotalCoins));
+		Assert.True(MenuPage.TotalCoins > 1000100000);
+		Assert.Equal("true", PlayerPrefs.GetString(gameEnum.miniPack));
+		Assert.Equal("true", PlayerPrefs.GetString(gameEnum.hugePack));
+	}
+
+	[Fact]
 	public void BackLeavesTheStoreAndItsBillingEvents() {
 		OpenStore();
 		Example.Click("BackBtn");
@@ -126,6 +139,15 @@ public class JobTests {
 		Assert.Contains(": 1350 $", Find("TimeBonusText").GetComponent<GUIText>().text);
 		Assert.Null(Find("NewPlayareabtns"));
 		Assert.True(Find("DistanceText").GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void RaceResultsSaveALargeTotalOnce() {
+		MenuPage.TotalCoins = 1e9f;
+		Example.Lay("Tryagain", new[] { "120", "7", "3", "2", "15" });
+		Engine.Run(2);
+		Assert.Equal(1e9f + 1690, MenuPage.TotalCoins);
+		Assert.Equal((int)(1e9f + 1690), PlayerPrefs.GetInt(gameEnum.TotalCoins));
 	}
 
 	[Theory]
