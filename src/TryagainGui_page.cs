@@ -23,7 +23,7 @@ public class TryagainGui_page : MonoBehaviour {
 	GameObject Playareacontrols;
 	public static bool fromfail;
 	bool runonce = true;
-	GUITexture UpgradeNoww;
+	GUITexture UpgradeNow;
 	public static bool showupgradefromtry;
 	// Use this for initialization
 	void Start () {
@@ -43,7 +43,7 @@ public class TryagainGui_page : MonoBehaviour {
 		TryGui.pixelInset = new Rect(0,Screen.height/150,Screen.width/15,Screen.width/15);
 		
 		MoreGui.pixelInset = new Rect(0,Screen.height/200,Screen.width/15,Screen.width/15);
-		UpgradeNoww = GUIItils.FindAndFit("upragdebtn");
+		UpgradeNow = GUIItils.FindAndFit("upragdebtn");
 		AchiGui= GUIItils.FindAndFit("AchivGui");
 		leadrGui = GUIItils.FindAndFit("LeadrBoardGUI");
 Invoke("addDelayLCompl",1);
@@ -89,7 +89,7 @@ Invoke("addDelayLCompl",1);
 			Application.LoadLevel("loading");	
 			print ("tryMeny");
 		}
-		if(UpgradeNoww.GetScreenRect().Contains(position)) {
+		if(UpgradeNow.GetScreenRect().Contains(position)) {
 			showupgradefromtry = true;
 			Loading.loadNow = false;
 			Loading.levelName = "NewMenu";
@@ -131,10 +131,10 @@ Invoke("addDelayLCompl",1);
 			
 			
 			
-			float kmm = carControlls.mee.LevelDistance*10;
-			float overta = carControlls.mee.CloseOverTakes*50;
-			float timebous = 10* (camfollow.displayMinutes*60+camfollow.displaySeconds);
-			MenuPage.TotalCoins += kmm + overta + timebous+carControlls.mee.levelScore;
+			float distanceBonus = carControlls.mee.LevelDistance*10;
+			float overtakeBonus = carControlls.mee.CloseOverTakes*50;
+			float timeBonus = 10* (camfollow.displayMinutes*60+camfollow.displaySeconds);
+			MenuPage.TotalCoins += distanceBonus + overtakeBonus + timeBonus+carControlls.mee.levelScore;
 			LevelScore.text = MenuPage.TotalCoins+"";
 			PlayerPrefs.SetInt(gameEnum.TotalCoins,(int)MenuPage.TotalCoins);
 			PlayerPrefs.Save();
